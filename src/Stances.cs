@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Stances  
+{
+	public static string REGULAR = "regular";
+	public static string SWITCH = "switch";
+	public static string MUTE = "mute";
+
+}
