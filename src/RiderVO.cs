@@ -29,5 +29,6 @@ public class RiderVO : MonoBehaviour
 		position = new Vector3(0,0,0);
 		stance = Stances.REGULAR;
 		customNormals = new ArrayList();
+		trickVO = new TrickVO();
 	}
 }

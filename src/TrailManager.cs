@@ -78,7 +78,10 @@ public class TrailManager : MonoBehaviour
 	
 	public void destroyAllTrails()
 	{
-		lastTrail.transform.parent = transform;
+		if (lastTrail)
+		{
+			lastTrail.transform.parent = transform;
+		}
 		foreach (Transform child in transform)
 		{
 			Destroy(child.gameObject);

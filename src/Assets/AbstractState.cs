@@ -51,7 +51,9 @@ public class AbstractState : MonoBehaviour {
 	public void pop(Vector3 direction) {
 		vo.globalVelocity += direction * gravity * Time.deltaTime * popStrength;
 		vo.position = new Vector3(vo.position.x, vo.position.y + .001f, vo.position.z);
-		GetComponent<AudioSource>().PlayOneShot(jumpSound);
+		if (PlayerPrefs.GetInt(Options.MUTE) == 0) {
+			GetComponent<AudioSource>().PlayOneShot(jumpSound);
+		}
 	}
 
 	public void enterCliff() {

@@ -30,6 +30,7 @@ public class RiderController2D : MonoBehaviour
 		
 
 		vo.display = riderDisplay;
+		updateRiderColors();
 		groundState = GetComponent<RiderGroundState2D>();
 		airState = GetComponent<RiderAirState2D>();
 	    railState = GetComponent<RiderRailState2D>();
