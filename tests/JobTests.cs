@@ -122,9 +122,9 @@ public class JobTests : Play
 	[Fact]
 	public void RocksResetTheRider()
 	{
-		run("30");
-		body.position = new Vector2(4.6f, -8);
-		run("2");
+		run("25 right");
+		until(() => player.position.x > 4);
+		until(() => player.position.x < 2);
 		atStartPoint();
 	}
 
