@@ -28,11 +28,11 @@ public class GameScene
 		return o;
 	}
 
-	static T feature<T>(string name, GameObject parent, float x, float y, float width, float height) where T : Component, new()
+	static void feature<T>(string name, GameObject parent, float x, float y, float width, float height) where T : Component, new()
 	{
 		GameObject o = make(name, parent, x, y, width, height);
 		o.AddComponent<Collider2D>();
-		return o.AddComponent<T>();
+		o.AddComponent<T>();
 	}
 
 	void build()

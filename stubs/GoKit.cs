@@ -59,6 +59,7 @@ public class GoTween
 	internal object target;
 	internal float duration;
 	GoTweenConfig config;
+	MemberInfo[] members;
 	object[] from;
 
 	public GoTween(object target, float duration, GoTweenConfig config)
@@ -68,14 +69,14 @@ public class GoTween
 		this.config = config;
 	}
 
-	// Sets each member to where it is at this time of the tween; its start values are taken the first time.
+	// Sets each member to where it is at this time of the tween; its members and start values are taken the first time.
 	internal void update(float elapsed)
 	{
 		if (config == null)
 		{
 			return;
 		}
-		MemberInfo[] members = config.properties.Select(p => target.GetType().GetMember(p.member)[0]).ToArray();
+		members ??= config.properties.Select(p => target.GetType().GetMember(p.member)[0]).ToArray();
 		from ??= members.Select(m => m is PropertyInfo p ? p.GetValue(target) : ((FieldInfo)m).GetValue(target)).ToArray();
 		float t = Mathf.Clamp(elapsed / duration, 0, 1);
 		for (int i = 0; i < members.Length; i++)
