@@ -147,7 +147,7 @@ public class GameScene
 		if (words[0] == "show")
 		{
 			string name = string.Join(" ", words.Skip(1));
-			foreach (GameObject o in name == "" ? Engine.roots : new[] { GameObject.Find(name) })
+			foreach (GameObject o in name == "" ? Engine.roots : new[] { active(name) })
 			{
 				show(o, "");
 			}
@@ -155,7 +155,7 @@ public class GameScene
 		else if (words[0] == "click")
 		{
 			string arg = string.Join(" ", words.Skip(3));
-			Engine.Frame(new string[0], new Touch[0], () => GameObject.Find(words[1]).SendMessage(words[2], words.Length < 4 ? null : bool.TryParse(arg, out bool flag) ? flag : arg));
+			Engine.Frame(new string[0], new Touch[0], () => active(words[1])?.SendMessage(words[2], words.Length < 4 ? null : bool.TryParse(arg, out bool flag) ? flag : arg));
 		}
 		else
 		{
@@ -176,12 +176,18 @@ public class GameScene
 		return new Touch { position = position, rawPosition = position, deltaPosition = delta, deltaTime = Time.deltaTime, phase = moves ? TouchPhase.Moved : TouchPhase.Stationary, fingerId = finger };
 	}
 
-	static void show(GameObject o, string indent)
+	static GameObject active(string name)
 	{
+		GameObject o = GameObject.Find(name);
 		if (!o)
 		{
 			Console.WriteLine("no such active object");
 		}
+		return o;
+	}
+
+	static void show(GameObject o, string indent)
+	{
 		if (!o || !o.activeSelf)
 		{
 			return;

@@ -62,9 +62,9 @@ namespace UnityEngine
 		{
 			T component = new T { gameObject = this };
 			components.Add(component);
-			if (component is MonoBehaviour && activeInHierarchy)
+			if (component is MonoBehaviour script && activeInHierarchy)
 			{
-				Activate(component);
+				Activate(script);
 			}
 			return component;
 		}
@@ -123,9 +123,9 @@ namespace UnityEngine
 			}
 		}
 
-		static void Activate(Component component)
+		static void Activate(MonoBehaviour script)
 		{
-			if (Engine.loading || !(component is MonoBehaviour script))
+			if (Engine.loading)
 			{
 				return;
 			}
