@@ -51,7 +51,7 @@ public class TrickName : MonoBehaviour
 		
 		float frontflip = trickVO.rotations.x;
 		float spin = trickVO.rotations.z;
-		float lincolnLoop = trickVO.rotations.x;
+		float lincolnLoop = trickVO.rotations.y;
 
 		float frontFlipCount = Mathf.Round(Mathf.Abs(frontflip));
 		float spinCount = Mathf.Round(Mathf.Abs(spin));

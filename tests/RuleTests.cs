@@ -6,9 +6,9 @@ using Xunit;
 // The rules and branches that the jobs rest on.
 public class RuleTests : Play
 {
-	string announce(float spin, string stance = null, string obstacle = null, float length = 0)
+	string announce(float spin, string stance = null, string obstacle = null, float length = 0, float flip = 0, float loop = 0)
 	{
-		find("Player").BroadcastMessage("makeTrickName", new TrickVO { rotations = new Vector3(0, 0, spin), startStance = stance, obstacleUsage = obstacle, length = length });
+		find("Player").BroadcastMessage("makeTrickName", new TrickVO { rotations = new Vector3(flip, loop, spin), startStance = stance, obstacleUsage = obstacle, length = length });
 		return trickName;
 	}
 
@@ -22,6 +22,8 @@ public class RuleTests : Play
 		Assert.Equal("360°", announce(420));
 		Assert.Equal("450° off", announce(420, obstacle: "off"));
 		Assert.Equal("", announce(0, obstacle: "to cliff"));
+		Assert.Equal("backflip", announce(0, flip: -360));
+		Assert.Equal("Lincoln Loop", announce(0, loop: 360));
 		announce(0, length: 1.9f);
 		Assert.Equal("", get<Text>("Trick Size").text);
 		announce(0, length: 2);
