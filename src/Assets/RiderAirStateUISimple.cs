@@ -69,10 +69,10 @@ class RiderAirStateUISimple : RiderUIInterface {
 
 		if(Input.touchCount > 0) {
 			if(steeringTouch.rawPosition.y != 0) {
-				var preY = steeringTouch.position.x / Screen.width;
-				if(preY < .333) {
+				var touchX = steeringTouch.position.x / Screen.width;
+				if(touchX < .333) {
 					steeringValue.x = 1f;
-				} else if(preY >= .666) {
+				} else if(touchX >= .666) {
 					steeringValue.x = -1f;
 				}
 			}
