@@ -39,15 +39,14 @@ class RiderRailState2D: AbstractState
 		vo.position.y = riderVO.box.height;
 		vo.globalVelocity.y = 0;
 
-		Rigidbody2D rigid = GetComponent<Rigidbody2D>();
-		if (rigid.velocity.magnitude < .5f)
+		if (rigidbody.velocity.magnitude < .5f)
 		{
-			rigid.velocity *= 1.02f;
+			rigidbody.velocity *= 1.02f;
 		}
 		
 
-		Vector2 ui2 =  ui.getSteeringValue();
-		float spinAngle = -ui2.x  * spinSpeed;
+		Vector2 steering = ui.getSteeringValue();
+		float spinAngle = -steering.x * spinSpeed;
 
 		transform.Rotate(Vector3.forward, spinAngle);
 
